@@ -1,0 +1,179 @@
+[System.Serializable]
+public class EnemyTest : UnityEngine.MonoBehaviour
+{
+    public float moveSpeed;
+    public float rotationSpeed;
+    public UnityEngine.Transform ME;
+    public object getIntial;
+    public virtual void Awake()
+    {
+        ME = base.transform;
+    }
+    public float speed;
+    private UnityEngine.Transform target;
+    private UnityEngine.Vector3 dir;
+    private float direction;
+    public bool hit;
+    public bool fire;
+    public bool die;
+    public bool once;
+    public bool ready;
+    public virtual void Start()
+    {
+        UnityEngine.GameObject o;
+        o = UnityEngine.GameObject.FindGameObjectWithTag("PlayerBody1");
+        target = o.transform;
+        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("tag",target.name));
+        getIntial = ME.rotation;
+        ready = true;
+        die = false;
+        done = false;
+    }
+    private float distance;
+    public float safeDistance;
+    public bool done;
+    public virtual void Update()
+    {
+        bool temp;
+        temp = true;
+        distance = UnityEngine.Vector3.Distance(base.transform.position, target.position);
+        if ((distance <= safeDistance) || hit)
+            if (!die && !once)
+                Rotate();
+        // Health can reach zero here as well as in hitCount, because OnCollisionEnter subtracts
+        // damage without checking it; this check catches that case on the next frame.
+        if (!(curHealth > 0))
+        {
+            curHealth = 0;
+            // done stays true after the death sequence starts, so later hits cannot set die and
+            // once again and count the same kill twice.
+            if (!done)
+            {
+                die = true;
+                once = true;
+            }
+        }
+        // once is cleared at the end of this block, so it runs a single time per death even though
+        // die stays true.
+        if (((once == temp) && (die == temp)))
+        {
+            Counter.count1++;
+            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("count1 =",Counter.count1));
+            ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
+            base.animation.wrapMode = UnityEngine.WrapMode.Once;
+            base.animation.Play("Daying_on_belt");
+            base.animation["Daying_on_belt"].speed = 1;
+            once = false;
+            done = true;
+            // This stops the repeating Rotate started by callRotate. Rotate also returns early
+            // once die is set, covering any call already queued.
+            CancelInvoke("Rotate");
+            // The delay of 4 seconds leaves time for the dying animation to play before the object
+            // is removed.
+            UnityEngine.Object.Destroy(base.gameObject, 4);
+        }
+    }
+    private float timer;
+    public float curHealth;
+    public EnemyTest()
+    {
+        moveSpeed = 2;
+        rotationSpeed = 1;
+        speed = 10;
+        safeDistance = 20;
+        curHealth = 100;
+    }
+    private UnityEngine.Vector3 firepos;
+    public virtual void Rotate()
+    {
+        bool temp;
+        temp = true;
+        if (die == temp)
+            return;
+        // The turn step scales with the frame time. With rotationSpeed 1 at 60 fps, each call
+        // moves about 1/60 of the remaining angle toward the target.
+        ME.rotation = UnityEngine.Quaternion.Slerp(ME.rotation, UnityEngine.Quaternion.LookRotation(target.position - ME.position), rotationSpeed * UnityEngine.Time.deltaTime);
+        UnityEngine.Vector3 sttPos;
+        float temp0;
+        float temp1;
+        temp0 = base.transform.position.x;
+        // The line starts 2 units above the pivot, so the ground under the enemy does not count as
+        // a blocker.
+        temp1 = (base.transform.position.y + 2);
+        UnityEngine.Vector3 temp2;
+        temp2 = base.transform.position;
+        sttPos = new UnityEngine.Vector3(temp0, temp1, temp2.z);
+        UnityEngine.Vector3 endPos;
+        float temp3;
+        float temp4;
+        temp3 = target.position.x;
+        temp4 = target.position.y;
+        UnityEngine.Vector3 temp5;
+        temp5 = target.position;
+        endPos = new UnityEngine.Vector3(temp3, temp4, temp5.z);
+        base.animation.wrapMode = UnityEngine.WrapMode.Once;
+        // Linecast returns true when any collider lies between the two points. Only an unblocked
+        // line plays the firing animation and enables EnemyFire.
+        if ((UnityEngine.Physics.Linecast(sttPos,endPos) != true))
+        {
+            UnityEngine.Debug.DrawLine(sttPos, endPos, UnityEngine.Color.red);
+            base.animation.Play("Fire_standing");
+            base.animation["Fire_standing"].speed = 1;
+            ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = true;
+        }
+        else
+        {
+            base.animation.Play("IDLE");
+            ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
+        }
+    }
+    public virtual void callRotate()
+    {
+        hit = true;
+        if (!die && !once)
+            InvokeRepeating("Rotate", 0.01f, 0.01f);
+    }
+    public virtual void Dest()
+    {
+        UnityEngine.Object.Destroy(base.gameObject);
+    }
+    public virtual void hitCount()
+    {
+        hit = true;
+        curHealth -= 25;
+        if (!(curHealth > 0))
+        {
+            curHealth = 0;
+            if (!done)
+            {
+                die = true;
+                once = true;
+            }
+        }
+    }
+    public virtual void OnCollisionEnter(UnityEngine.Collision col)
+    {
+        if ((col.gameObject.tag == "Bullet"))
+        {
+            UnityEngine.Debug.Log("Bullet");
+            curHealth -= 25;
+            UnityEngine.Object.Destroy(col.gameObject);
+            callRotate();
+        }
+    }
+    public virtual void getData()
+    {
+        string name;
+        name = UnityEngine.Application.loadedLevelName;
+        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("name",name));
+        string temp;
+        temp = name;
+        if ((temp == "counterStrike1"))
+        {
+            Sniper.killing1++;
+            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("killings",Sniper.killing1));
+            UnityEngine.PlayerPrefs.SetInt("killed", Sniper.killing1);
+            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("killed",UnityEngine.PlayerPrefs.GetInt("killed")));
+        }
+    }
+}

@@ -1,0 +1,198 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class EnemyTest1 : MonoBehaviour
+{
+	[NonSerialized]
+	private Transform target;
+
+	public float moveSpeed;
+
+	public float rotationSpeed;
+
+	public Transform ME;
+
+	public object getIntial;
+
+	public float speed;
+
+	private Vector3 dir;
+
+	private float direction;
+
+	public bool hit;
+
+	public bool fire;
+
+	public bool die;
+
+	public bool once;
+
+	public bool ready;
+
+	private float distance;
+
+	public float safeDistance;
+
+	public bool done;
+
+	private float timer;
+
+	public float curHealth;
+
+	public EnemyTest1()
+	{
+		moveSpeed = 2f;
+		rotationSpeed = 1f;
+		speed = 10f;
+		safeDistance = 20f;
+		curHealth = 100f;
+	}
+
+	public virtual void Awake()
+	{
+		ME = base.transform;
+	}
+
+	public virtual void Start()
+	{
+		// An object tagged PlayerBody1 must exist at Start; otherwise gameObject is null and
+		// reading its transform throws.
+		GameObject gameObject = GameObject.FindGameObjectWithTag("PlayerBody1");
+		target = gameObject.transform;
+		Debug.Log(RuntimeServices.op_Addition("tag", target.name));
+		getIntial = ME.rotation;
+		ready = true;
+		die = false;
+		done = false;
+	}
+
+	public virtual void Update()
+	{
+		bool flag = true;
+		distance = Vector3.Distance(base.transform.position, target.position);
+		if (distance <= safeDistance || hit)
+		{
+			if (!die && !once)
+			{
+				// Rotate is called every frame while in range or after a hit; it returns at once
+				// when die is set.
+				Rotate();
+			}
+		}
+		// Also catches health left below zero by OnCollisionEnter, which subtracts without
+		// clamping; 100 health takes four 25-point hits.
+		if (!(curHealth > 0f))
+		{
+			curHealth = 0f;
+			if (!done)
+			{
+				die = true;
+				once = flag;
+			}
+		}
+		// Runs once per death: once is cleared and done set, so the health check cannot re-arm it.
+		if (once == flag && die == flag)
+		{
+			Counter.count3++;
+			Debug.Log(RuntimeServices.op_Addition("count3 =", Counter.count3));
+			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
+			enemyFire.enabled = false;
+			animation.wrapMode = WrapMode.Once;
+			animation.Play("MG_Die_on_back");
+			animation["MG_Die_on_back"].speed = 1f;
+			once = false;
+			done = true;
+			CancelInvoke("Rotate");
+			// The 4 second delay lets the death animation play before removal.
+			UnityEngine.Object.Destroy(gameObject, 4f);
+		}
+	}
+
+	public virtual void Rotate()
+	{
+		if (die)
+		{
+			return;
+		}
+		// Each call turns rotationSpeed * deltaTime of the remaining angle, e.g. 1 * 0.02 gives
+		// 2%.
+		ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
+		animation.wrapMode = WrapMode.Once;
+		if (!Physics.Linecast(base.transform.position, target.position))
+		{
+			animation.Play("MG_TwoHhands_shooting_staying");
+			animation["MG_TwoHhands_shooting_staying"].speed = 1f;
+			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
+			enemyFire.enabled = true;
+		}
+		else
+		{
+			animation.Play("idle");
+			EnemyFire enemyFire2 = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
+			enemyFire2.enabled = false;
+		}
+	}
+
+	public virtual void callRotate()
+	{
+		hit = true;
+		if (!die && !once)
+		{
+			InvokeRepeating("Rotate", 0.01f, 0.01f);
+		}
+	}
+
+	public virtual void Dest()
+	{
+		UnityEngine.Object.Destroy(gameObject);
+	}
+
+	public virtual void hitCount()
+	{
+		hit = true;
+		curHealth -= 25f;
+		if (!(curHealth > 0f))
+		{
+			curHealth = 0f;
+			if (!done)
+			{
+				die = true;
+				once = true;
+			}
+		}
+	}
+
+	public virtual void OnCollisionEnter(Collision col)
+	{
+		if (col.gameObject.tag == "Bullet")
+		{
+			Debug.Log("Bullet");
+			curHealth -= 25f;
+			UnityEngine.Object.Destroy(col.gameObject);
+			callRotate();
+		}
+	}
+
+	public virtual void getData()
+	{
+		string loadedLevelName = Application.loadedLevelName;
+		Debug.Log(RuntimeServices.op_Addition("name", loadedLevelName));
+		switch (loadedLevelName)
+		{
+		case "counterStrike1":
+			Sniper.killing1++;
+			Debug.Log(RuntimeServices.op_Addition("killings", Sniper.killing1));
+			PlayerPrefs.SetInt("killed", Sniper.killing1);
+			Debug.Log(RuntimeServices.op_Addition("killed", PlayerPrefs.GetInt("killed")));
+			break;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,79 @@
+#pragma warning disable 414, 168, 219
+
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+#pragma warning restore 414, 168, 219
+
+[Serializable]
+public class PlayerFire : MonoBehaviour
+{
+	public float speed = 1f;
+
+	public GameObject explossion;
+
+	public int range = 1000;
+
+	/// <summary>
+	/// Must hold a boxed Vector3 before the first Update, or the cast there throws.
+	/// </summary>
+	public object contact;
+
+	/// <summary>
+	/// Must hold a boxed Quaternion before any collision, since OnCollisionEnter casts it.
+	/// </summary>
+	private object rotation;
+
+	private RaycastHit hit = default(RaycastHit);
+
+	public GameObject metal;
+
+	public GameObject glass;
+
+	public GameObject ground;
+
+	// Use this for initialization
+	public virtual void Start()
+	{
+		var startPosition = transform.position;
+	}
+
+	// Update is called once per frame
+	public virtual void Update()
+	{
+		// speed is the lerp factor. At 1, the object jumps straight to contact every frame.
+		transform.position = Vector3.Lerp(transform.position, (Vector3)contact, speed);
+	}
+
+	public virtual void OnCollisionEnter(Collision col)
+	{
+		if (col.transform.tag == "glass")
+		{
+			GameObject newEffect = (GameObject)Instantiate(glass, (Vector3)contact, (Quaternion)rotation) as GameObject;
+			newEffect.transform.parent = hit.transform;
+			Destroy(gameObject);
+		}
+		else
+		{
+			// Untagged surfaces get the metal effect. Glass and untagged are checked as exclusive
+			// cases.
+			if (col.transform.tag == "Untagged")
+			{
+				GameObject newEffect1 = (GameObject)Instantiate(metal, (Vector3)contact, (Quaternion)rotation) as GameObject;
+				newEffect1.transform.parent = hit.transform;
+				Destroy(gameObject);
+			}
+		}
+		if (col.transform.tag == "ground")
+		{
+			GameObject newEffect2 = (GameObject)Instantiate(ground, (Vector3)contact, (Quaternion)rotation) as GameObject;
+			newEffect2.transform.parent = hit.transform;
+			Destroy(gameObject);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
