@@ -2,10 +2,10 @@ using System;
 using UnityEngine;
 
 [Serializable]
-[RequireComponent(typeof(AnimationController))]
+[RequireComponent(typeof(AnimationController1))]
 public class AnimationDebug : MonoBehaviour
 {
-    AnimationController animationController;
+    AnimationController1 animationController;
 
     CharacterController character;
 
@@ -16,7 +16,7 @@ public class AnimationDebug : MonoBehaviour
     public virtual void Start()
     {
         character = (CharacterController) GetComponent(typeof(CharacterController));
-        animationController = (AnimationController) GetComponent(typeof(AnimationController));
+        animationController = (AnimationController1) GetComponent(typeof(AnimationController1));
 
         // Debug overlay for the editor only. In builds the component removes itself.
         if (!Application.isEditor)

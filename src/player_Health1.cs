@@ -21,6 +21,8 @@ public class player_Health1 : MonoBehaviour
     public int kit_left;
     public AudioClip[] hitSound;
     public static bool death;
+    // Nothing sets it, so the M16 deactivate clip plays at death, once, as death is cleared.
+    public static bool one_time;
     public bool done;
     public GameObject player;
 
