@@ -42,6 +42,7 @@ static class Program {
 
 	static void Main() {
 		Engine.Reset();
+		Random.seed = 1;
 		Vector3 stand = spawn - new Vector3(0, 0, 10);
 		GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
 		camera.AddComponent<Camera>();
