@@ -84,6 +84,7 @@ public class Enemy1 : MonoBehaviour {
 			animation.wrapMode  = WrapMode.Once;
 			animation.Play("death");
 			animation["death"].speed = 1.0f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

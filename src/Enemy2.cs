@@ -76,6 +76,7 @@ public class Enemy2 : MonoBehaviour
 			animation.wrapMode = WrapMode.ClampForever;
 			animation.Play("death");
 			animation["death"].speed = 1f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

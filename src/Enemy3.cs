@@ -75,6 +75,7 @@ public class Enemy3 : MonoBehaviour
 			animation.wrapMode = WrapMode.ClampForever;
 			animation.Play("death");
 			animation["death"].speed = 1f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

@@ -104,6 +104,7 @@ public class Enemy5 : MonoBehaviour
 			animation.wrapMode = WrapMode.Once;
 			animation.Play("death");
 			animation["death"].speed = 1f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

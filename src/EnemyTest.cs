@@ -63,6 +63,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
             base.animation.wrapMode = UnityEngine.WrapMode.Once;
             base.animation.Play("Daying_on_belt");
             base.animation["Daying_on_belt"].speed = 1;
+            getData();
             once = false;
             done = true;
             // This stops the repeating Rotate started by callRotate. Rotate also returns early

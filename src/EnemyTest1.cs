@@ -104,6 +104,7 @@ public class EnemyTest1 : MonoBehaviour
 			animation.wrapMode = WrapMode.Once;
 			animation.Play("MG_Die_on_back");
 			animation["MG_Die_on_back"].speed = 1f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

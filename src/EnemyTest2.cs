@@ -105,6 +105,7 @@ public class EnemyTest2 : MonoBehaviour
 			animation.wrapMode = WrapMode.Once;
 			animation.Play("Daying_on_belt");
 			animation["Daying_on_belt"].speed = 1f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

@@ -104,6 +104,7 @@ public class EnemyTrig : MonoBehaviour {
 			animation.wrapMode  = WrapMode.Once;
 			animation.Play("Daying_on_back");
 			animation["Daying_on_back"].speed = 0.6f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

@@ -88,6 +88,7 @@ public class MoveEnemy : MonoBehaviour
 			animation.wrapMode = WrapMode.ClampForever;
 			animation.Play("death");
 			animation["death"].speed = 0.6f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");

@@ -84,6 +84,7 @@ public class MoveEnemy2 : MonoBehaviour
 			animation.wrapMode = WrapMode.ClampForever;
 			animation.Play("death");
 			animation["death"].speed = 0.6f;
+			getData();
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");
