@@ -229,7 +229,7 @@ namespace UnityEngine {
 		}
 
 		internal void SetParentLocal(Transform value) {
-			if (parentTransform != null) parentTransform.children.Remove(this);
+			if (!ReferenceEquals(parentTransform, null)) parentTransform.children.Remove(this);
 			parentTransform = value;
 			if (value != null) value.children.Add(this);
 		}
