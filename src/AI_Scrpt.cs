@@ -52,8 +52,8 @@ public class AI_Scrpt : MonoBehaviour {
 					}
 			}
 		Debug.DrawLine(transform.position, target); 
-		// Contact is cleared each physics step, so force is only applied while something sets it
-		// true again before the next step.
+		// Contact is cleared each physics step, so force is only applied while OnCollisionStay
+		// sets it true again before the next step.
 		hasWheelContact = false;
 	}
 	public virtual void FixedUpdate () {
@@ -81,7 +81,7 @@ public class AI_Scrpt : MonoBehaviour {
 		}
 	}
 	public virtual void OnCollisionStay( Collision  collision  ){
-
+		hasWheelContact = true;
 	}
 
 	public virtual void OnCollisionEnter (Collision  collision  ){

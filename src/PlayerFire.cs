@@ -16,12 +16,13 @@ public class PlayerFire : MonoBehaviour
 	public int range = 1000;
 
 	/// <summary>
-	/// Must hold a boxed Vector3 before the first Update, or the cast there throws.
+	/// Set by Start to the point its ray hits, as a boxed Vector3; with no hit and no value set,
+	/// the cast in Update throws.
 	/// </summary>
 	public object contact;
 
 	/// <summary>
-	/// Must hold a boxed Quaternion before any collision, since OnCollisionEnter casts it.
+	/// Set by Start, with contact, to the hit surface's rotation, which OnCollisionEnter casts.
 	/// </summary>
 	private object rotation;
 
@@ -37,6 +38,11 @@ public class PlayerFire : MonoBehaviour
 	public virtual void Start()
 	{
 		var startPosition = transform.position;
+		if (Physics.Raycast(startPosition, transform.forward, out hit, range))
+		{
+			contact = hit.point;
+			rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
+		}
 	}
 
 	// Update is called once per frame
