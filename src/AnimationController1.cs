@@ -250,7 +250,7 @@ public class AnimationController1 : MonoBehaviour {
 				else {
 					
 					tspeed = Mathf.Clamp(Mathf.Abs(groundSpeed / maxBackwardSpeed), 0, maxBackwardSpeed);
-					animationTarget["Run_Backward_Weapon"].speed = Mathf.Lerp(0.15f, 1, tspeed);
+					animationTarget["Run_Backward_Aim"].speed = Mathf.Lerp(0.15f, 1, tspeed);
 					
 						
 					animationTarget.CrossFade( "Run_Backward_Aim");

@@ -97,8 +97,8 @@ public class Enemy5 : MonoBehaviour
 		// Runs once per death: once is cleared and done set, so the health check cannot re-arm it.
 		if (once == flag && die == flag)
 		{
-			Counter.count3++;
-			Debug.Log(RuntimeServices.op_Addition("count3 =", Counter.count3));
+			Counter.count5++;
+			Debug.Log(RuntimeServices.op_Addition("count5 =", Counter.count5));
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
 			enemyFire.enabled = false;
 			animation.wrapMode = WrapMode.Once;

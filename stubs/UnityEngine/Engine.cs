@@ -159,9 +159,9 @@ namespace UnityEngine {
 			o.destroyed = true;
 			Component c = o as Component;
 			GameObject g = o as GameObject;
-			if (c != null) {
+			if ((object)c != null) {
 				c.gameObject.components.Remove(c);
-			} else if (g != null) {
+			} else if ((object)g != null) {
 				objects.Remove(g);
 				g.transform.SetParentLocal(null);
 				foreach (Component part in g.components) part.destroyed = true;
