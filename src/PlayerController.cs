@@ -148,6 +148,28 @@ public class PlayerController: MonoBehaviour
 
         }
 
+        if (Input.GetMouseButton(0) && fire.HitTest(Input.mousePosition))
+        {
+            fire.texture = fireSelectors[1];
+            if (!is_Playing)
+                Fire();
+        }
+
+        if (Input.GetMouseButtonDown(0) && relaod.HitTest(Input.mousePosition))
+        {
+            if (!is_Playing && total_Bullets > 0)
+            {
+                is_Playing = true;
+                StartCoroutine(reload());
+            }
+            relaod.texture = relaodSelectors[1];
+        }
+
+        if (Input.GetMouseButtonUp(0))
+        {
+            fire.texture = fireSelectors[0];
+            relaod.texture = relaodSelectors[0];
+        }
     }
     public  virtual IEnumerator reload()
     {
