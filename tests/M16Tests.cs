@@ -5,12 +5,11 @@ using Xunit;
 // The M16 mission: PlayerController on "FPS_m16_01" under the player, who holds player_Health1
 // and the controls it turns on and off. The camera looks down +z from inside the player's box.
 // On screen: fire at x 0-100, relaod at 200-300, med_kit at 400-500.
-public class M16Tests : SceneTest, System.IDisposable {
+public class M16Tests : SceneTest {
 	readonly PlayerController gun;
 	readonly player_Health1 health;
 
 	public M16Tests() {
-		Dispose();
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		new GameObject("PlayerBody1") { tag = "PlayerBody1" }.transform.position = new Vector3(0, 2, 0);
 		new GameObject("PlayerBody2") { tag = "PlayerBody2" };
@@ -37,9 +36,6 @@ public class M16Tests : SceneTest, System.IDisposable {
 		Fill(root.AddComponent<AnimationController1>());
 		root.AddComponent<MouseLookNew>();
 	}
-
-	// The pickup flags are static and outlive a scene; no other test should find them raised.
-	public void Dispose() { PlayerRelativeControl.get_Meg = player_Health1.get_Meg = EnemyFire.bullet_Hit = false; }
 
 	static void Run(float seconds) { Engine.Run((int)(seconds / Frame + 0.5f), Frame); }
 

@@ -12,6 +12,9 @@ public abstract class SceneTest {
 	protected SceneTest() {
 		Engine.Reset();
 		UnityEngine.Random.seed = 1;
+		// The scripts' pickup and hit flags are static and outlive a scene, as in the engine.
+		PlayerRelativeControl.get_Meg = PlayerRelativeControl.get_Medic = false;
+		player_Health1.get_Meg = EnemyFire.bullet_Hit = false;
 	}
 
 	// Gives every unset public reference of a script an object of its type, as the scene would:
