@@ -65,10 +65,9 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
-		public Touch(TouchPhase phase, Vector2 position) { this.phase = phase; this.position = position; fingerId = 0; }
+		public Touch(TouchPhase phase, Vector2 position) { this.phase = phase; this.position = position; }
 	}
 
 	public static class Input {
@@ -107,7 +106,7 @@ namespace UnityEngine {
 			Array.Clear(mouseUp, 0, 3);
 			buttonsDown.Clear();
 			touches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-				.Select(t => new Touch(TouchPhase.Stationary, t.position) { fingerId = t.fingerId }).ToArray();
+				.Select(t => new Touch(TouchPhase.Stationary, t.position)).ToArray();
 		}
 
 		internal static void Reset() {

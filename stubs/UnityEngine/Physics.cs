@@ -33,21 +33,20 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public float drag;
-		public float mass = 1;
 		public bool useGravity = true;
 		public bool isKinematic;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
 		public void AddRelativeForce(float x, float y, float z) {
-			velocity += transform.rotation * new Vector3(x, y, z) / mass * Time.deltaTime;
+			velocity += transform.rotation * new Vector3(x, y, z) * Time.deltaTime;
 		}
 
 		// The push falls off linearly to nothing at radius; upwardsModifier lowers the centre.
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) {
 			Vector3 away = position - (explosionPosition - Vector3.up * upwardsModifier);
 			float falloff = explosionRadius > 0 ? 1 - away.magnitude / explosionRadius : 1;
-			if (falloff > 0) velocity += away.normalized * explosionForce * falloff / mass * Time.deltaTime;
+			if (falloff > 0) velocity += away.normalized * explosionForce * falloff * Time.deltaTime;
 		}
 
 		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
