@@ -456,6 +456,7 @@ public class PlayerController1 : MonoBehaviour
 			}
 			if (hit.transform.tag == "Barrel")
 			{
+				(hit.transform.GetComponent(typeof(Explosion_Effect)) as Explosion_Effect).enabled = true;
 			}
 		}
 	}

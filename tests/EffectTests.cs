@@ -11,11 +11,13 @@ public class EffectTests : PrefabTest {
 		return o.transform;
 	}
 
-	// A barrel at the origin touching a box of the given tag, with rigidbodies either side.
+	// A barrel at the origin, its effect disabled as the level holds it, met by a box of the given
+	// tag, with rigidbodies either side.
 	static Explosion_Effect Barrel(string touching) {
 		GameObject barrel = Box("Barrel", "Untagged", Vector3.zero, Vector3.one);
 		Box("Rocket", touching, Vector3.up, Vector3.one);
 		var fx = Fill(barrel.AddComponent<Explosion_Effect>());
+		fx.enabled = false;
 		fx.particals_system.gameObject.SetActive(false);
 		fx.spot.position = Vector3.up * 2;
 		fx.power = 100;
@@ -24,23 +26,24 @@ public class EffectTests : PrefabTest {
 			fx.objects[i].AddComponent<Rigidbody>();
 			fx.objects[i].transform.position = new Vector3(i * 6 - 3, 0, 0);
 		}
-		Engine.Frame(Frame);
-		Assert.False(barrel);
-		Assert.Equal(fx.spot.position, Engine.Components<Transform>().First(t => t.name == "particals_system(Clone)").position);
-		Assert.True(fx.objects[0].rigidbody.velocity.x < 0 && fx.objects[1].rigidbody.velocity.x > 0);
+		Engine.Run(2, Frame);
 		return fx;
 	}
 
 	[Fact]
-	public void ExplosionAtStartAndAgainOnALauncherPushesTheObjectsAndRemovesItself() {
-		Barrel("launcher");
-		Assert.Equal(2, Count("particals_system(Clone)"));
+	public void DisabledBarrelMetByALauncherPushesTheObjectsAndRemovesItself() {
+		Explosion_Effect fx = Barrel("launcher");
+		Assert.False(GameObject.Find("Barrel"));
+		Assert.Equal(fx.spot.position, Engine.Components<Transform>().Single(t => t.name == "particals_system(Clone)").position);
+		Assert.True(fx.objects[0].rigidbody.velocity.x < 0 && fx.objects[1].rigidbody.velocity.x > 0);
 	}
 
 	[Fact]
-	public void ExplosionTouchedByOtherThanALauncherGoesOffOnce() {
-		Barrel("Untagged");
-		Assert.Equal(1, Count("particals_system(Clone)"));
+	public void DisabledBarrelMetByOtherThanALauncherStays() {
+		Explosion_Effect fx = Barrel("Untagged");
+		Assert.True(GameObject.Find("Barrel"));
+		Assert.Equal(0, Count("particals_system(Clone)"));
+		Assert.Equal(Vector3.zero, fx.objects[0].rigidbody.velocity);
 	}
 
 	[Fact]

@@ -110,6 +110,22 @@ public class MarineTests : SceneTest {
 		Assert.Equal(new Vector3(0, 0, 4.5f), made.position);
 	}
 
+	[Fact]
+	public void AShotAtABarrelSetsOffItsExplosion() {
+		GameObject barrel = Box("barrel", "Barrel", new Vector3(0, 0, 5), Vector3.one);
+		var boom = Fill(barrel.AddComponent<Explosion_Effect>());
+		boom.enabled = false;
+		boom.particals_system.gameObject.SetActive(false);
+		boom.objects = new GameObject[0];
+		Press(TouchPhase.Began, 0);
+		Engine.Run(2, Frame);
+		Assert.True(boom.enabled);
+		Assert.True(barrel);
+		Engine.Frame(Frame);
+		Assert.False(barrel);
+		Assert.NotNull(GameObject.Find("particals_system(Clone)"));
+	}
+
 	// Job 14
 	[Fact]
 	public void KillCountsRaiseTheWavesAndFiveKillsInTheLastWaveWin() {

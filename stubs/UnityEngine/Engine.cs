@@ -67,13 +67,13 @@ namespace UnityEngine {
 			}
 			Send(Live(true).Where(b => b.started), "LateUpdate");
 			foreach (Animation a in Components<Animation>()) a.Advance(Time.deltaTime);
-			GUI.drawn.Clear();
-			Send(Live(true).Where(b => b.started), "OnGUI");
 			foreach (var d in doomed.ToList())
 				if (d.Value <= Time.time) {
 					doomed.Remove(d);
 					Remove(d.Key);
 				}
+			GUI.drawn.Clear();
+			Send(Live(true).Where(b => b.started), "OnGUI");
 			foreach (MonoBehaviour b in objects.SelectMany(o => o.components).OfType<MonoBehaviour>())
 				if (!b.gameObject.activeInHierarchy) b.coroutines.Clear();
 			Input.EndFrame();
@@ -97,11 +97,12 @@ namespace UnityEngine {
 				if (Live(b, true)) Call(b, message);
 		}
 
-		// Sends a message with its argument to the enabled scripts of an active object.
+		// Sends a physics message with its argument to the scripts of an active object, enabled or
+		// not, as the engine does.
 		internal static void Send(GameObject target, string message, object argument) {
 			foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().ToList()) {
 				MethodInfo m = Method(b.GetType(), message, 1);
-				if (m != null && Live(b, true)) Invoke(b, m, argument);
+				if (m != null && Live(b, false)) Invoke(b, m, argument);
 			}
 		}
 

@@ -149,12 +149,13 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName) { SendMessage(methodName, SendMessageOptions.RequireReceiver); }
 
-		// Calls the method of that name on every script of this object; one that returns
-		// IEnumerator runs as a coroutine.
+		// Calls the method of that name on every script of this object, none while it is
+		// inactive; one that returns IEnumerator runs as a coroutine.
 		public void SendMessage(string methodName, SendMessageOptions options) {
 			bool answered = false;
-			foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
-				answered |= Engine.Call(script, methodName);
+			if (activeInHierarchy)
+				foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
+					answered |= Engine.Call(script, methodName);
 			if (!answered && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
