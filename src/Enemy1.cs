@@ -52,10 +52,10 @@ public class Enemy1 : MonoBehaviour {
 		distance = Vector3.Distance(transform.position, target.position);
 		Debug.Log("dist  =  "+distance);
 		
-		// Rotate is started repeatedly every frame in range while once is false, stacking
-		// InvokeRepeating calls until CancelInvoke removes them all.
+		// The IsInvoking check stops Update from starting another repeating Rotate every frame
+		// while in range.
 		if(distance <= safeDistance || hit){
-		if(!die && !once){
+		if(!die && !once && !IsInvoking("Rotate")){
 		InvokeRepeating("Rotate", 0.01f, 0.05f);
 		}
 		}
@@ -81,7 +81,7 @@ public class Enemy1 : MonoBehaviour {
 			Debug.Log("count1 ="+Counter.count1);
 			(GetComponent(typeof(EnemyFire)) as EnemyFire).enabled = false;
 			
-			animation.wrapMode  = WrapMode.Once;
+			animation.wrapMode  = WrapMode.ClampForever;
 			animation.Play("death");
 			animation["death"].speed = 1.0f;
 			getData();
@@ -122,8 +122,7 @@ public class Enemy1 : MonoBehaviour {
 	
 	public virtual void  callRotate (){
 		hit = true;
-		if(!die && !once){
-		// Called on each bullet hit, so repeated hits stack further Rotate invocations.
+		if(!die && !once && !IsInvoking("Rotate")){
 		InvokeRepeating("Rotate", 0.01f, 0.01f);
 		}
 	}

@@ -46,11 +46,11 @@ public class Enemy2 : MonoBehaviour
 	void Update () 
 	{
 		distance = Vector3.Distance(transform.position, target.position);
-		// Repeats InvokeRepeating every frame the condition holds, stacking Rotate calls until
-		// death cancels them.
+		// The IsInvoking check stops Update from starting another repeating Rotate every frame
+		// while in range.
 		if(distance <= safeDistance || hit == true )
 		{
-			if(die == false && once == false)
+			if(die == false && once == false && !IsInvoking("Rotate"))
 			InvokeRepeating("Rotate",0.01f, 0.01f);
 			
 		}
@@ -112,7 +112,7 @@ public class Enemy2 : MonoBehaviour
 	{
 		hit =true;
 		
-		if(die == false && once == false)
+		if(die == false && once == false && !IsInvoking("Rotate"))
 		InvokeRepeating("Rotate",0.01f, 0.01f);
 		
 	}

@@ -60,7 +60,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
             Counter.count1++;
             UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("count1 =",Counter.count1));
             ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
-            base.animation.wrapMode = UnityEngine.WrapMode.Once;
+            base.animation.wrapMode = UnityEngine.WrapMode.ClampForever;
             base.animation.Play("Daying_on_belt");
             base.animation["Daying_on_belt"].speed = 1;
             getData();
@@ -131,7 +131,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
     public virtual void callRotate()
     {
         hit = true;
-        if (!die && !once)
+        if (!die && !once && !IsInvoking("Rotate"))
             InvokeRepeating("Rotate", 0.01f, 0.01f);
     }
     public virtual void Dest()

@@ -101,7 +101,7 @@ public class EnemyTest1 : MonoBehaviour
 			Debug.Log(RuntimeServices.op_Addition("count3 =", Counter.count3));
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
 			enemyFire.enabled = false;
-			animation.wrapMode = WrapMode.Once;
+			animation.wrapMode = WrapMode.ClampForever;
 			animation.Play("MG_Die_on_back");
 			animation["MG_Die_on_back"].speed = 1f;
 			getData();
@@ -141,7 +141,7 @@ public class EnemyTest1 : MonoBehaviour
 	public virtual void callRotate()
 	{
 		hit = true;
-		if (!die && !once)
+		if (!die && !once && !IsInvoking("Rotate"))
 		{
 			InvokeRepeating("Rotate", 0.01f, 0.01f);
 		}

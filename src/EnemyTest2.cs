@@ -102,7 +102,7 @@ public class EnemyTest2 : MonoBehaviour
 			Debug.Log(RuntimeServices.op_Addition("count2 =", Counter.count2));
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
 			enemyFire.enabled = false;
-			animation.wrapMode = WrapMode.Once;
+			animation.wrapMode = WrapMode.ClampForever;
 			animation.Play("Daying_on_belt");
 			animation["Daying_on_belt"].speed = 1f;
 			getData();
@@ -153,7 +153,7 @@ public class EnemyTest2 : MonoBehaviour
 	public virtual void callRotate()
 	{
 		hit = true;
-		if (!die && !once)
+		if (!die && !once && !IsInvoking("Rotate"))
 		{
 			InvokeRepeating("Rotate", 0.01f, 0.01f);
 		}

@@ -101,7 +101,7 @@ public class EnemyTrig : MonoBehaviour {
 			Debug.Log("count1 ="+Counter.count2);
 			(GetComponent(typeof(EnemyFire)) as EnemyFire).enabled = false;
 			
-			animation.wrapMode  = WrapMode.Once;
+			animation.wrapMode  = WrapMode.ClampForever;
 			animation.Play("Daying_on_back");
 			animation["Daying_on_back"].speed = 0.6f;
 			getData();
@@ -155,7 +155,7 @@ public class EnemyTrig : MonoBehaviour {
 	
 	public virtual void  callRotate (){
 		hit = true;
-		if(!die && !once){
+		if(!die && !once && !IsInvoking("Rotate")){
 		InvokeRepeating("Rotate", 0.01f, 0.01f);
 		}
 	}

@@ -9,13 +9,13 @@ public class MIX_Anim : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Each left click advances to the next clip and loops it; i is incremented before use, so
-	/// clips[0] is only played if i starts at -1.
+	/// Each left click advances to the next clip and loops it, going back to clips[0] after the
+	/// last; i is incremented before use, so the first click plays the clip after clips[i].
 	/// </summary>
 	public virtual void Update () {
 		if (Input.GetMouseButtonDown(0))
 		{
-			i = (i + 1);
+			i = (i + 1) % clips.Length;
 			animation[clips[i].name].wrapMode = WrapMode.Loop;
 			transform.animation.Play(clips[i].name);
 		}

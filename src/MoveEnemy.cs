@@ -65,11 +65,11 @@ public class MoveEnemy : MonoBehaviour
 	}
 	
 		distance = Vector3.Distance(transform.position, target.position);
-		// InvokeRepeating adds a new repeating call every frame this holds, so several Rotate
-		// timers can run at once until CancelInvoke stops them all.
+		// The IsInvoking check stops Update from starting another repeating Rotate every frame
+		// while in range.
 		if((hit == true ) || (distance <= safeDistance))
 		{
-			if(die == false && once == false)
+			if(die == false && once == false && !IsInvoking("Rotate"))
 			InvokeRepeating("Rotate",0.01f, 0.01f);
 		}
 		
@@ -179,7 +179,7 @@ public class MoveEnemy : MonoBehaviour
 	{
 		hit =true;
 		
-		if(die == false && once == false)
+		if(die == false && once == false && !IsInvoking("Rotate"))
 		InvokeRepeating("Rotate",0.01f, 0.01f);
 	}
 	

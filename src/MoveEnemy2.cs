@@ -63,11 +63,11 @@ public class MoveEnemy2 : MonoBehaviour
 	}
 	
 		distance = Vector3.Distance(transform.position, target.position);
-		// InvokeRepeating adds a new repeating call every frame this holds, so Rotate timers stack
-		// until CancelInvoke.
+		// The IsInvoking check stops Update from starting another repeating Rotate every frame
+		// while in range.
 		if((hit == true ) || (distance <= safeDistance))
 		{
-			if(die == false && once == false)
+			if(die == false && once == false && !IsInvoking("Rotate"))
 			InvokeRepeating("Rotate",0.01f, 0.01f);
 		}
 		
@@ -172,7 +172,7 @@ public class MoveEnemy2 : MonoBehaviour
 	{
 		hit =true;
 		
-		if(die == false && once == false)
+		if(die == false && once == false && !IsInvoking("Rotate"))
 		InvokeRepeating("Rotate",0.01f, 0.01f);
 	}
 	

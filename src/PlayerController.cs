@@ -193,9 +193,9 @@ public class PlayerController: MonoBehaviour
         audio.PlayOneShot(bolt_Pull);
         is_Reload_Bomb = false;
 
-        // The reload tops the magazine up rather than replacing it. For example, with 30 per
-        // magazine, 12 left and 100 in reserve, it adds 18 and leaves 82 in reserve.
-        bullets_to_add = bulletsPerMag - cur_bullets_Left;
+        // The reload tops the magazine up from the reserve rather than replacing it. For example,
+        // with 30 per magazine, 12 left and 100 in reserve, it adds 18 and leaves 82 in reserve.
+        bullets_to_add = Mathf.Min(bulletsPerMag - cur_bullets_Left, total_Bullets);
 
         Debug.Log(bullets_to_add);
 
@@ -205,7 +205,6 @@ public class PlayerController: MonoBehaviour
 
         cur_bullets_Left += bullets_to_add;
         cur_Bullets_In_Meg.text = "" + cur_bullets_Left;
-        // If this leaves the reserve negative, getData sets it back to zero on its next call.
         total_Bullets = total_Bullets_left;
         total__Megs_Bullets.text = "/ " + total_Bullets;
         Debug.Log("tb" + total_Bullets);

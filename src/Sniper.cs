@@ -402,7 +402,7 @@ public class Sniper : MonoBehaviour {
 			Vector3 has_Hit = Vector3.zero;
 			Quaternion hitRotation = Quaternion.identity;
 			// getting the point where bullet hit
-			if(Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, range)) 
+			if(Physics.Raycast(Camera.main.transform.position, direction, out hit, range)) 
 			{
 				
 				// to get the hit point and correct rotation
@@ -421,10 +421,13 @@ public class Sniper : MonoBehaviour {
 					if(hitPoint < bullet_distance)
 						{
 							GameObject.Find("Enemy"+(i+1)).SendMessage("callRotate",SendMessageOptions.DontRequireReceiver);
-							// Plays the radio cue once per level while sound is on. The waits also
-							// hold back the surface decal and the hit checks by about 10 s.
+							// Plays the radio cue once per level while sound is on, in a coroutine of
+							// its own so that its waits do not hold back the decal and the hit checks.
 							if(instruction == true && PlayerPrefs.GetInt("ON") == 0 ){
 								instruction = false;
+								StartCoroutine(radioCue());
+								}
+							IEnumerator radioCue() {
 								yield return new WaitForSeconds(2);
 								bg_Music1.SetActive(true);
 								yield return new WaitForSeconds(3);

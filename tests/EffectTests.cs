@@ -99,7 +99,7 @@ public class EffectTests : PrefabTest {
 	}
 
 	[Fact]
-	public void EachClickPlaysTheNextClipLooped() {
+	public void EachClickPlaysTheNextClipLoopedAndTheFirstAfterTheLast() {
 		var o = new GameObject("Model");
 		o.AddComponent<Animation>();
 		var mix = Fill(o.AddComponent<MIX_Anim>());
@@ -113,6 +113,9 @@ public class EffectTests : PrefabTest {
 			Assert.Equal(WrapMode.Loop, o.animation[clip.name].wrapMode);
 		}
 		Assert.False(o.animation.IsPlaying(mix.clips[0].name));
+		Input.SetMouseButton(0, true);
+		Engine.Frame(Frame);
+		Assert.True(o.animation.IsPlaying(mix.clips[0].name));
 	}
 
 	[Fact]

@@ -34,8 +34,8 @@ public class EnemyTests : SceneTest {
 	public void ShooterFiresOnAClearLineAndFourHitsCountOneKill(Type type, int counter, string death, string fire) {
 		MonoBehaviour enemy = Enemy(type, new Vector3(0, 0, 10));
 		EnemyFire gun = enemy.GetComponent<EnemyFire>();
-		Engine.Run(5, Frame);
-		Assert.True(enemy.transform.forward.z < 0.99f);
+		Engine.Run(60, Frame);
+		Assert.InRange(enemy.transform.forward.z, -0.9f, 0.9f);
 		Assert.True(enemy.animation.IsPlaying(fire));
 		Assert.True(gun.enabled);
 		GameObject wall = Box("wall", "Untagged", new Vector3(0, 0, 5), new Vector3(4, 8, 1));

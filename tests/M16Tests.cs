@@ -196,7 +196,7 @@ public class M16Tests : SceneTest {
 	}
 
 	[Fact]
-	public void ReloadNeedsAReserveAndBlocksFireAndReloadWhileItRuns() {
+	public void ReloadNeedsAReserveTakesNoMoreThanItHoldsAndBlocksFireAndReloadWhileItRuns() {
 		gun.total_Bullets = 0;
 		Engine.Frame(Frame);
 		Tap(50, 0.24f);
@@ -209,6 +209,11 @@ public class M16Tests : SceneTest {
 		Tap(250, 4);
 		Assert.Equal(new[] { gun.fireSound, gun.meg_Out, gun.meg_In, gun.bolt_Pull }, gun.audio.played);
 		Assert.Equal("30/ 59", gun.cur_Bullets_In_Meg.text + gun.total__Megs_Bullets.text);
+		gun.total_Bullets = 1;
+		Tap(50, 0.24f);
+		Tap(50, 0.24f);
+		Tap(250, 4);
+		Assert.Equal("29/ 0", gun.cur_Bullets_In_Meg.text + gun.total__Megs_Bullets.text);
 	}
 
 	[Fact]

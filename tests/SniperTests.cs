@@ -215,17 +215,15 @@ public class SniperTests : SceneTest {
 	}
 
 	[Fact]
-	public void WithSoundOnTheFirstShotNearAnEnemyPlaysTheRadioCueAndLandsTenSecondsLater() {
+	public void WithSoundOnTheFirstShotNearAnEnemyLandsAtOnceAndPlaysTheRadioCue() {
 		Engine.Frame(Frame);
 		Shoot(foes[0].transform.position);
-		Assert.True(Of(foes[0]).hit && !Of(foes[1]).hit);
-		Assert.Equal(100f, (float)Of(foes[0]).curHealth);
+		Assert.True(Of(foes[0]).hit && Of(foes[1]).hit);
+		Assert.Equal(75f, (float)Of(foes[0]).curHealth);
 		Engine.Run(100, Frame);
 		Assert.True(gun.bg_Music1.activeSelf);
 		Engine.Run(400, Frame);
 		Assert.Equal(new[] { gun.wireless, gun.wireless1 }, gun.audio.played.Where(c => c == gun.wireless || c == gun.wireless1));
-		Assert.Equal(75f, (float)Of(foes[0]).curHealth);
-		Assert.True(Of(foes[1]).hit);
 	}
 
 	[Fact]
