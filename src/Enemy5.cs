@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -63,7 +61,7 @@ public class Enemy5 : MonoBehaviour
 		// reading its transform throws.
 		GameObject gameObject = GameObject.FindGameObjectWithTag("PlayerBody1");
 		target = gameObject.transform;
-		Debug.Log(RuntimeServices.op_Addition("tag", target.name));
+		Debug.Log("tag" + target.name);
 		getIntial = ME.rotation;
 		ready = true;
 		die = false;
@@ -98,7 +96,7 @@ public class Enemy5 : MonoBehaviour
 		if (once == flag && die == flag)
 		{
 			Counter.count5++;
-			Debug.Log(RuntimeServices.op_Addition("count5 =", Counter.count5));
+			Debug.Log("count5 =" + Counter.count5);
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
 			enemyFire.enabled = false;
 			animation.wrapMode = WrapMode.ClampForever;
@@ -181,14 +179,14 @@ public class Enemy5 : MonoBehaviour
 	public virtual void getData()
 	{
 		string loadedLevelName = Application.loadedLevelName;
-		Debug.Log(RuntimeServices.op_Addition("name", loadedLevelName));
+		Debug.Log("name" + loadedLevelName);
 		switch (loadedLevelName)
 		{
 		case "counterStrike1":
 			Sniper.killing1++;
-			Debug.Log(RuntimeServices.op_Addition("killings", Sniper.killing1));
+			Debug.Log("killings" + Sniper.killing1);
 			PlayerPrefs.SetInt("killed", Sniper.killing1);
-			Debug.Log(RuntimeServices.op_Addition("killed", PlayerPrefs.GetInt("killed")));
+			Debug.Log("killed" + PlayerPrefs.GetInt("killed"));
 			break;
 		}
 	}

@@ -23,7 +23,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
         UnityEngine.GameObject o;
         o = UnityEngine.GameObject.FindGameObjectWithTag("PlayerBody1");
         target = o.transform;
-        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("tag",target.name));
+        UnityEngine.Debug.Log("tag" + target.name);
         getIntial = ME.rotation;
         ready = true;
         die = false;
@@ -58,7 +58,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
         if (((once == temp) && (die == temp)))
         {
             Counter.count1++;
-            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("count1 =",Counter.count1));
+            UnityEngine.Debug.Log("count1 =" + Counter.count1);
             ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
             base.animation.wrapMode = UnityEngine.WrapMode.ClampForever;
             base.animation.Play("Daying_on_belt");
@@ -166,15 +166,15 @@ public class EnemyTest : UnityEngine.MonoBehaviour
     {
         string name;
         name = UnityEngine.Application.loadedLevelName;
-        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("name",name));
+        UnityEngine.Debug.Log("name" + name);
         string temp;
         temp = name;
         if ((temp == "counterStrike1"))
         {
             Sniper.killing1++;
-            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("killings",Sniper.killing1));
+            UnityEngine.Debug.Log("killings" + Sniper.killing1);
             UnityEngine.PlayerPrefs.SetInt("killed", Sniper.killing1);
-            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("killed",UnityEngine.PlayerPrefs.GetInt("killed")));
+            UnityEngine.Debug.Log("killed" + UnityEngine.PlayerPrefs.GetInt("killed"));
         }
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -63,7 +61,7 @@ public class EnemyTest2 : MonoBehaviour
 		// reading its transform throws.
 		GameObject gameObject = GameObject.FindGameObjectWithTag("PlayerBody1");
 		target = gameObject.transform;
-		Debug.Log(RuntimeServices.op_Addition("tag", target.name));
+		Debug.Log("tag" + target.name);
 		getIntial = ME.rotation;
 		ready = true;
 		die = false;
@@ -99,7 +97,7 @@ public class EnemyTest2 : MonoBehaviour
 		if (once == flag && die == flag)
 		{
 			Counter.count2++;
-			Debug.Log(RuntimeServices.op_Addition("count2 =", Counter.count2));
+			Debug.Log("count2 =" + Counter.count2);
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
 			enemyFire.enabled = false;
 			animation.wrapMode = WrapMode.ClampForever;
@@ -193,14 +191,14 @@ public class EnemyTest2 : MonoBehaviour
 	public virtual void getData()
 	{
 		string loadedLevelName = Application.loadedLevelName;
-		Debug.Log(RuntimeServices.op_Addition("name", loadedLevelName));
+		Debug.Log("name" + loadedLevelName);
 		switch (loadedLevelName)
 		{
 		case "counterStrike1":
 			Sniper.killing1++;
-			Debug.Log(RuntimeServices.op_Addition("killings", Sniper.killing1));
+			Debug.Log("killings" + Sniper.killing1);
 			PlayerPrefs.SetInt("killed", Sniper.killing1);
-			Debug.Log(RuntimeServices.op_Addition("killed", PlayerPrefs.GetInt("killed")));
+			Debug.Log("killed" + PlayerPrefs.GetInt("killed"));
 			break;
 		}
 	}

@@ -1,11 +1,6 @@
-#pragma warning disable 414, 168, 219
-
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
-
-#pragma warning restore 414, 168, 219
 
 [Serializable]
 public class PlayerController1 : MonoBehaviour

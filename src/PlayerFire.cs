@@ -1,10 +1,5 @@
-#pragma warning disable 414, 168, 219
-
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-
-#pragma warning restore 414, 168, 219
 
 [Serializable]
 public class PlayerFire : MonoBehaviour
