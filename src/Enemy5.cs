@@ -52,7 +52,7 @@ public class Enemy5 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		ME = base.transform;
+		ME = transform;
 	}
 
 	public virtual void Start()
@@ -71,7 +71,7 @@ public class Enemy5 : MonoBehaviour
 	public virtual void Update()
 	{
 		bool flag = true;
-		distance = Vector3.Distance(base.transform.position, target.position);
+		distance = Vector3.Distance(transform.position, target.position);
 		if (distance <= safeDistance || hit)
 		{
 			// The IsInvoking check stops Update from starting another repeating Rotate every frame
@@ -107,7 +107,7 @@ public class Enemy5 : MonoBehaviour
 			done = true;
 			CancelInvoke("Rotate");
 			// The 4 second delay lets the death animation play before removal.
-			UnityEngine.Object.Destroy(gameObject, 4f);
+			Destroy(gameObject, 4f);
 		}
 	}
 
@@ -119,11 +119,11 @@ public class Enemy5 : MonoBehaviour
 			// gives 2%.
 			ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
 		}
-		dir = (target.position - base.transform.position).normalized;
-		direction = Vector3.Dot(dir, base.transform.forward);
-		if (!Physics.Linecast(base.transform.position, target.position))
+		dir = (target.position - transform.position).normalized;
+		direction = Vector3.Dot(dir, transform.forward);
+		if (!Physics.Linecast(transform.position, target.position))
 		{
-			Debug.DrawLine(base.transform.position, target.position, Color.red);
+			Debug.DrawLine(transform.position, target.position, Color.red);
 			animation.Play("stand_Fshot");
 			animation["stand_Fshot"].speed = 0.7f;
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));
@@ -147,7 +147,7 @@ public class Enemy5 : MonoBehaviour
 
 	public virtual void Dest()
 	{
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 
 	public virtual void hitCount()
@@ -171,7 +171,7 @@ public class Enemy5 : MonoBehaviour
 		{
 			Debug.Log("Bullet");
 			curHealth -= 25f;
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 			callRotate();
 		}
 	}

@@ -1,17 +1,19 @@
+using UnityEngine;
+
 [System.Serializable]
-public class EnemyTest : UnityEngine.MonoBehaviour
+public class EnemyTest : MonoBehaviour
 {
     public float moveSpeed;
     public float rotationSpeed;
-    public UnityEngine.Transform ME;
+    public Transform ME;
     public object getIntial;
     public virtual void Awake()
     {
-        ME = base.transform;
+        ME = transform;
     }
     public float speed;
-    private UnityEngine.Transform target;
-    private UnityEngine.Vector3 dir;
+    private Transform target;
+    private Vector3 dir;
     private float direction;
     public bool hit;
     public bool fire;
@@ -20,10 +22,10 @@ public class EnemyTest : UnityEngine.MonoBehaviour
     public bool ready;
     public virtual void Start()
     {
-        UnityEngine.GameObject o;
-        o = UnityEngine.GameObject.FindGameObjectWithTag("PlayerBody1");
+        GameObject o;
+        o = GameObject.FindGameObjectWithTag("PlayerBody1");
         target = o.transform;
-        UnityEngine.Debug.Log("tag" + target.name);
+        Debug.Log("tag" + target.name);
         getIntial = ME.rotation;
         ready = true;
         die = false;
@@ -36,7 +38,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
     {
         bool temp;
         temp = true;
-        distance = UnityEngine.Vector3.Distance(base.transform.position, target.position);
+        distance = Vector3.Distance(transform.position, target.position);
         if ((distance <= safeDistance) || hit)
             if (!die && !once)
                 Rotate();
@@ -58,11 +60,11 @@ public class EnemyTest : UnityEngine.MonoBehaviour
         if (((once == temp) && (die == temp)))
         {
             Counter.count1++;
-            UnityEngine.Debug.Log("count1 =" + Counter.count1);
-            ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
-            base.animation.wrapMode = UnityEngine.WrapMode.ClampForever;
-            base.animation.Play("Daying_on_belt");
-            base.animation["Daying_on_belt"].speed = 1;
+            Debug.Log("count1 =" + Counter.count1);
+            ((EnemyFire)gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
+            animation.wrapMode = WrapMode.ClampForever;
+            animation.Play("Daying_on_belt");
+            animation["Daying_on_belt"].speed = 1;
             getData();
             once = false;
             done = true;
@@ -71,7 +73,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
             CancelInvoke("Rotate");
             // The delay of 4 seconds leaves time for the dying animation to play before the object
             // is removed.
-            UnityEngine.Object.Destroy(base.gameObject, 4);
+            Destroy(gameObject, 4);
         }
     }
     private float timer;
@@ -84,7 +86,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
         safeDistance = 20;
         curHealth = 100;
     }
-    private UnityEngine.Vector3 firepos;
+    private Vector3 firepos;
     public virtual void Rotate()
     {
         bool temp;
@@ -93,39 +95,39 @@ public class EnemyTest : UnityEngine.MonoBehaviour
             return;
         // The turn step scales with the frame time. With rotationSpeed 1 at 60 fps, each call
         // moves about 1/60 of the remaining angle toward the target.
-        ME.rotation = UnityEngine.Quaternion.Slerp(ME.rotation, UnityEngine.Quaternion.LookRotation(target.position - ME.position), rotationSpeed * UnityEngine.Time.deltaTime);
-        UnityEngine.Vector3 sttPos;
+        ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
+        Vector3 sttPos;
         float temp0;
         float temp1;
-        temp0 = base.transform.position.x;
+        temp0 = transform.position.x;
         // The line starts 2 units above the pivot, so the ground under the enemy does not count as
         // a blocker.
-        temp1 = (base.transform.position.y + 2);
-        UnityEngine.Vector3 temp2;
-        temp2 = base.transform.position;
-        sttPos = new UnityEngine.Vector3(temp0, temp1, temp2.z);
-        UnityEngine.Vector3 endPos;
+        temp1 = (transform.position.y + 2);
+        Vector3 temp2;
+        temp2 = transform.position;
+        sttPos = new Vector3(temp0, temp1, temp2.z);
+        Vector3 endPos;
         float temp3;
         float temp4;
         temp3 = target.position.x;
         temp4 = target.position.y;
-        UnityEngine.Vector3 temp5;
+        Vector3 temp5;
         temp5 = target.position;
-        endPos = new UnityEngine.Vector3(temp3, temp4, temp5.z);
-        base.animation.wrapMode = UnityEngine.WrapMode.Once;
+        endPos = new Vector3(temp3, temp4, temp5.z);
+        animation.wrapMode = WrapMode.Once;
         // Linecast returns true when any collider lies between the two points. Only an unblocked
         // line plays the firing animation and enables EnemyFire.
-        if ((UnityEngine.Physics.Linecast(sttPos,endPos) != true))
+        if ((Physics.Linecast(sttPos,endPos) != true))
         {
-            UnityEngine.Debug.DrawLine(sttPos, endPos, UnityEngine.Color.red);
-            base.animation.Play("Fire_standing");
-            base.animation["Fire_standing"].speed = 1;
-            ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = true;
+            Debug.DrawLine(sttPos, endPos, Color.red);
+            animation.Play("Fire_standing");
+            animation["Fire_standing"].speed = 1;
+            ((EnemyFire)gameObject.GetComponent(typeof(EnemyFire))).enabled = true;
         }
         else
         {
-            base.animation.Play("IDLE");
-            ((EnemyFire)base.gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
+            animation.Play("IDLE");
+            ((EnemyFire)gameObject.GetComponent(typeof(EnemyFire))).enabled = false;
         }
     }
     public virtual void callRotate()
@@ -136,7 +138,7 @@ public class EnemyTest : UnityEngine.MonoBehaviour
     }
     public virtual void Dest()
     {
-        UnityEngine.Object.Destroy(base.gameObject);
+        Destroy(gameObject);
     }
     public virtual void hitCount()
     {
@@ -152,29 +154,29 @@ public class EnemyTest : UnityEngine.MonoBehaviour
             }
         }
     }
-    public virtual void OnCollisionEnter(UnityEngine.Collision col)
+    public virtual void OnCollisionEnter(Collision col)
     {
         if ((col.gameObject.tag == "Bullet"))
         {
-            UnityEngine.Debug.Log("Bullet");
+            Debug.Log("Bullet");
             curHealth -= 25;
-            UnityEngine.Object.Destroy(col.gameObject);
+            Destroy(col.gameObject);
             callRotate();
         }
     }
     public virtual void getData()
     {
         string name;
-        name = UnityEngine.Application.loadedLevelName;
-        UnityEngine.Debug.Log("name" + name);
+        name = Application.loadedLevelName;
+        Debug.Log("name" + name);
         string temp;
         temp = name;
         if ((temp == "counterStrike1"))
         {
             Sniper.killing1++;
-            UnityEngine.Debug.Log("killings" + Sniper.killing1);
-            UnityEngine.PlayerPrefs.SetInt("killed", Sniper.killing1);
-            UnityEngine.Debug.Log("killed" + UnityEngine.PlayerPrefs.GetInt("killed"));
+            Debug.Log("killings" + Sniper.killing1);
+            PlayerPrefs.SetInt("killed", Sniper.killing1);
+            Debug.Log("killed" + PlayerPrefs.GetInt("killed"));
         }
     }
 }

@@ -52,7 +52,7 @@ public class EnemyTest1 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		ME = base.transform;
+		ME = transform;
 	}
 
 	public virtual void Start()
@@ -71,7 +71,7 @@ public class EnemyTest1 : MonoBehaviour
 	public virtual void Update()
 	{
 		bool flag = true;
-		distance = Vector3.Distance(base.transform.position, target.position);
+		distance = Vector3.Distance(transform.position, target.position);
 		if (distance <= safeDistance || hit)
 		{
 			if (!die && !once)
@@ -107,7 +107,7 @@ public class EnemyTest1 : MonoBehaviour
 			done = true;
 			CancelInvoke("Rotate");
 			// The 4 second delay lets the death animation play before removal.
-			UnityEngine.Object.Destroy(gameObject, 4f);
+			Destroy(gameObject, 4f);
 		}
 	}
 
@@ -121,7 +121,7 @@ public class EnemyTest1 : MonoBehaviour
 		// 2%.
 		ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
 		animation.wrapMode = WrapMode.Once;
-		if (!Physics.Linecast(base.transform.position, target.position))
+		if (!Physics.Linecast(transform.position, target.position))
 		{
 			animation.Play("MG_TwoHhands_shooting_staying");
 			animation["MG_TwoHhands_shooting_staying"].speed = 1f;
@@ -147,7 +147,7 @@ public class EnemyTest1 : MonoBehaviour
 
 	public virtual void Dest()
 	{
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 
 	public virtual void hitCount()
@@ -171,7 +171,7 @@ public class EnemyTest1 : MonoBehaviour
 		{
 			Debug.Log("Bullet");
 			curHealth -= 25f;
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 			callRotate();
 		}
 	}

@@ -52,7 +52,7 @@ public class EnemyTest3 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		ME = base.transform;
+		ME = transform;
 	}
 
 	public virtual void Start()
@@ -71,7 +71,7 @@ public class EnemyTest3 : MonoBehaviour
 	public virtual void Update()
 	{
 		bool flag = true;
-		distance = Vector3.Distance(base.transform.position, target.position);
+		distance = Vector3.Distance(transform.position, target.position);
 		if (distance <= safeDistance || hit)
 		{
 			if (!die && !once)
@@ -107,7 +107,7 @@ public class EnemyTest3 : MonoBehaviour
 			once = false;
 			done = true;
 			CancelInvoke("Rotate");
-			UnityEngine.Object.Destroy(gameObject, 4f);
+			Destroy(gameObject, 4f);
 		}
 	}
 
@@ -121,11 +121,11 @@ public class EnemyTest3 : MonoBehaviour
 		// Each call turns rotationSpeed * deltaTime of the remaining angle, e.g. 1 * 0.02 gives
 		// 2%.
 		ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
-		float x = base.transform.position.x;
+		float x = transform.position.x;
 		// The line of sight starts 2 units above this pivot and ends at the target's pivot; fire
 		// needs no collider between them.
-		float num = base.transform.position.y + 2f;
-		Vector3 position = base.transform.position;
+		float num = transform.position.y + 2f;
+		Vector3 position = transform.position;
 		Vector3 vector = new Vector3(x, num, position.z);
 		float x2 = target.position.x;
 		float y = target.position.y;
@@ -159,7 +159,7 @@ public class EnemyTest3 : MonoBehaviour
 
 	public virtual void Dest()
 	{
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 
 	public virtual void hitCount()
@@ -183,7 +183,7 @@ public class EnemyTest3 : MonoBehaviour
 		{
 			Debug.Log("Bullet");
 			curHealth -= 25f;
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 			callRotate();
 		}
 	}
