@@ -47,7 +47,6 @@ public class Enemy1 : MonoBehaviour {
 
 	public virtual void  Update (){
 		
-		bool key =true;
 		
 		distance = Vector3.Distance(transform.position, target.position);
 		Debug.Log("dist  =  "+distance);
@@ -74,7 +73,7 @@ public class Enemy1 : MonoBehaviour {
 		
 		
 		// Runs once: once is cleared and done set, so later frames skip it.
-		if(once==key && die==key){
+		if(once && die){
 			
 			// Enemy1 counts toward the first map's count1.
 			Counter.count1+=1;

@@ -22,9 +22,8 @@ public class EnemyTest : MonoBehaviour
     public bool ready;
     public virtual void Start()
     {
-        GameObject o;
-        o = GameObject.FindGameObjectWithTag("PlayerBody1");
-        target = o.transform;
+        GameObject go = GameObject.FindGameObjectWithTag("PlayerBody1");
+        target = go.transform;
         Debug.Log("tag" + target.name);
         getIntial = ME.rotation;
         ready = true;
@@ -36,8 +35,6 @@ public class EnemyTest : MonoBehaviour
     public bool done;
     public virtual void Update()
     {
-        bool temp;
-        temp = true;
         distance = Vector3.Distance(transform.position, target.position);
         if ((distance <= safeDistance) || hit)
             if (!die && !once)
@@ -57,7 +54,7 @@ public class EnemyTest : MonoBehaviour
         }
         // once is cleared at the end of this block, so it runs a single time per death even though
         // die stays true.
-        if (((once == temp) && (die == temp)))
+        if (once && die)
         {
             Counter.count1++;
             Debug.Log("count1 =" + Counter.count1);
@@ -89,37 +86,21 @@ public class EnemyTest : MonoBehaviour
     private Vector3 firepos;
     public virtual void Rotate()
     {
-        bool temp;
-        temp = true;
-        if (die == temp)
+        if (die)
             return;
         // The turn step scales with the frame time. With rotationSpeed 1 at 60 fps, each call
         // moves about 1/60 of the remaining angle toward the target.
         ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
-        Vector3 sttPos;
-        float temp0;
-        float temp1;
-        temp0 = transform.position.x;
         // The line starts 2 units above the pivot, so the ground under the enemy does not count as
         // a blocker.
-        temp1 = (transform.position.y + 2);
-        Vector3 temp2;
-        temp2 = transform.position;
-        sttPos = new Vector3(temp0, temp1, temp2.z);
-        Vector3 endPos;
-        float temp3;
-        float temp4;
-        temp3 = target.position.x;
-        temp4 = target.position.y;
-        Vector3 temp5;
-        temp5 = target.position;
-        endPos = new Vector3(temp3, temp4, temp5.z);
+        Vector3 startPos = new Vector3(transform.position.x, transform.position.y + 2, transform.position.z);
+        Vector3 endPos = target.position;
         animation.wrapMode = WrapMode.Once;
         // Linecast returns true when any collider lies between the two points. Only an unblocked
         // line plays the firing animation and enables EnemyFire.
-        if ((Physics.Linecast(sttPos,endPos) != true))
+        if (!Physics.Linecast(startPos, endPos))
         {
-            Debug.DrawLine(sttPos, endPos, Color.red);
+            Debug.DrawLine(startPos, endPos, Color.red);
             animation.Play("Fire_standing");
             animation["Fire_standing"].speed = 1;
             ((EnemyFire)gameObject.GetComponent(typeof(EnemyFire))).enabled = true;
@@ -166,12 +147,9 @@ public class EnemyTest : MonoBehaviour
     }
     public virtual void getData()
     {
-        string name;
-        name = Application.loadedLevelName;
+        string name = Application.loadedLevelName;
         Debug.Log("name" + name);
-        string temp;
-        temp = name;
-        if ((temp == "counterStrike1"))
+        if (name == "counterStrike1")
         {
             Sniper.killing1++;
             Debug.Log("killings" + Sniper.killing1);

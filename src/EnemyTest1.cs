@@ -70,7 +70,6 @@ public class EnemyTest1 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		distance = Vector3.Distance(transform.position, target.position);
 		if (distance <= safeDistance || hit)
 		{
@@ -89,11 +88,11 @@ public class EnemyTest1 : MonoBehaviour
 			if (!done)
 			{
 				die = true;
-				once = flag;
+				once = true;
 			}
 		}
 		// Runs once per death: once is cleared and done set, so the health check cannot re-arm it.
-		if (once == flag && die == flag)
+		if (once && die)
 		{
 			Counter.count3++;
 			Debug.Log("count3 =" + Counter.count3);

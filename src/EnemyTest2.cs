@@ -70,7 +70,6 @@ public class EnemyTest2 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		distance = Vector3.Distance(transform.position, target.position);
 		if (distance <= safeDistance || hit)
 		{
@@ -89,12 +88,12 @@ public class EnemyTest2 : MonoBehaviour
 			if (!done)
 			{
 				die = true;
-				once = flag;
+				once = true;
 			}
 		}
 		// Runs once per death and adds to count2; once is cleared and done set, so the health
 		// check cannot re-arm it.
-		if (once == flag && die == flag)
+		if (once && die)
 		{
 			Counter.count2++;
 			Debug.Log("count2 =" + Counter.count2);
@@ -113,28 +112,21 @@ public class EnemyTest2 : MonoBehaviour
 
 	public virtual void Rotate()
 	{
-		bool flag = true;
-		if (die == flag)
+		if (die)
 		{
 			return;
 		}
 		// Each call turns rotationSpeed * deltaTime of the remaining angle, e.g. 1 * 0.02 gives
 		// 2%.
 		ME.rotation = Quaternion.Slerp(ME.rotation, Quaternion.LookRotation(target.position - ME.position), rotationSpeed * Time.deltaTime);
-		float x = transform.position.x;
 		// The line of sight starts 2 units above this pivot and ends at the target's pivot; fire
 		// needs no collider between them.
-		float num = transform.position.y + 2f;
-		Vector3 position = transform.position;
-		Vector3 vector = new Vector3(x, num, position.z);
-		float x2 = target.position.x;
-		float y = target.position.y;
-		Vector3 position2 = target.position;
-		Vector3 vector2 = new Vector3(x2, y, position2.z);
+		Vector3 startPos = new Vector3(transform.position.x, transform.position.y + 2f, transform.position.z);
+		Vector3 endPos = target.position;
 		animation.wrapMode = WrapMode.Once;
-		if (!Physics.Linecast(vector, vector2))
+		if (!Physics.Linecast(startPos, endPos))
 		{
-			Debug.DrawLine(vector, vector2, Color.red);
+			Debug.DrawLine(startPos, endPos, Color.red);
 			animation.Play("Fire_standing");
 			animation["Fire_standing"].speed = 1f;
 			EnemyFire enemyFire = (EnemyFire)gameObject.GetComponent(typeof(EnemyFire));

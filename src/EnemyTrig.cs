@@ -57,7 +57,6 @@ public class EnemyTrig : MonoBehaviour {
 
 	public virtual void  Update (){
 		
-		bool key =true;
 		
 		
 		
@@ -94,7 +93,7 @@ public class EnemyTrig : MonoBehaviour {
 		}
 		
 		
-		if(once==key && die==key){
+		if(once && die){
 			
 			// EnemyTrig counts toward count3, a counter from the second map.
 			Counter.count3+=1;

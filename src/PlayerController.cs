@@ -120,9 +120,8 @@ public class PlayerController: MonoBehaviour
                 Application.LoadLevel("MainMenu");
         }
 
-        bool p = true;
         // meg_Update clears the flag, so each pickup is counted only once.
-        if(player_Health1.get_Meg == p )
+        if(player_Health1.get_Meg)
    {
         Debug.Log(PlayerRelativeControl.get_Meg);
         meg_Update();
@@ -130,10 +129,9 @@ public class PlayerController: MonoBehaviour
 
       getData();
 
-      bool a = true;
-        if (player_Health1.death == a )
+        if (player_Health1.death)
         {
-            if (EnemyFire.is_game_over == a)
+            if (EnemyFire.is_game_over)
             {
                 if (!player_Health1.one_time)
                 {

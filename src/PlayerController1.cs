@@ -154,7 +154,6 @@ public class PlayerController1 : MonoBehaviour
 	// Update is called once per frame
 	public virtual void Update()
 	{
-		bool o = true;
 		if ((Application.platform == RuntimePlatform.Android) && Input.GetKey(KeyCode.Escape))
 			Application.LoadLevel("MainMenu");
 		if (PlayerRelativeControl.get_Meg)
@@ -163,7 +162,7 @@ public class PlayerController1 : MonoBehaviour
 		// so later frames do not spawn the same wave again.
 		StartCoroutine_Auto(getData());
 		// The death flag is cleared after playing, so the death animation starts only once.
-		if ((player_Health2.death == o) && (EnemyFire.is_game_over == o))
+		if (player_Health2.death && EnemyFire.is_game_over)
 		{
 			animation.wrapMode = WrapMode.Once;
 			animation.Play("Dead_2");

@@ -188,14 +188,13 @@ public class Sniper : MonoBehaviour {
 	
 	
 	public virtual void Update () {
-		bool gj = true;
 		// Clamps ammo at zero and raises the shared zeroBullet flag for other scripts.
 		if(bulletsLeft<=0){
 				bulletsLeft=0;
 				zeroBullet=true;
 			}
 		// timer/duration counter 
-		if(timeCounter==gj)
+		if(timeCounter)
 		 timer += Time.deltaTime;
 		 
 		if (Application.platform == RuntimePlatform.Android) {  // to return to main menu on main button press
@@ -556,9 +555,8 @@ public class Sniper : MonoBehaviour {
 		{
 			gameOver.SetActive(true);
 			blood.SetActive(true);
-			int hiddenZ = -500;
 			Vector3 hiddenPosition = transform.position;
-			hiddenPosition.z=hiddenZ;
+			hiddenPosition.z=-500;
 			transform.position=hiddenPosition;
 			sniperScript.SetActive(false);
 			CancelInvoke("AddZombies");
