@@ -15,6 +15,6 @@ public class AnimationSpeed : MonoBehaviour
     public virtual void Start()
     {
         // Applies speed to the default clip only. The default of 1 keeps normal playback.
-        animationTarget[((UnityEngine.Object) animationTarget.clip).name].speed = speed;
+        animationTarget[animationTarget.clip.name].speed = speed;
     }
 }

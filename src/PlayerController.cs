@@ -321,20 +321,20 @@ public class PlayerController: MonoBehaviour
             Debug.DrawRay(Camera.main.transform.position, p, Color.green);
             if (hit.transform.tag == "Metal")
             {
-                GameObject mm = ((GameObject)Instantiate(metal, p, s)) as GameObject;
+                GameObject mm = (GameObject)Instantiate(metal, p, s);
                 // The mark is parented to the object it hit so that it moves with that object.
                 mm.transform.parent = hit.transform;
             }
 
             if (hit.transform.tag == "glass")
             {
-                GameObject gg = ((GameObject)Instantiate(glass, p, s)) as GameObject;
+                GameObject gg = (GameObject)Instantiate(glass, p, s);
                 gg.transform.parent = hit.transform;
             }
 
             if (hit.transform.tag == "ground")
             {
-                GameObject gg = ((GameObject)Instantiate(ground, p, s)) as GameObject;
+                GameObject gg = (GameObject)Instantiate(ground, p, s);
                 gg.transform.parent = hit.transform;
             }
 
@@ -342,7 +342,7 @@ public class PlayerController: MonoBehaviour
             {
                 // With DontRequireReceiver, an enemy that has no hitCount method gives no error.
                 hit.transform.SendMessage("hitCount", SendMessageOptions.DontRequireReceiver);
-                GameObject gg = ((GameObject)Instantiate(blood, p, s)) as GameObject;
+                GameObject gg = (GameObject)Instantiate(blood, p, s);
 
             }
 

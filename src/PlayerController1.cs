@@ -184,7 +184,7 @@ public class PlayerController1 : MonoBehaviour
 				{
 					if (fire.HitTest(touch.position))
 					{
-						fire.texture = (Texture)fireSelectors[1];
+						fire.texture = fireSelectors[1];
 						if (!is_Playing)
 							Fire();
 					}
@@ -205,15 +205,15 @@ public class PlayerController1 : MonoBehaviour
 									StartCoroutine_Auto(reload());
 								}
 							}
-							relaod.texture = (Texture)relaodSelectors[1];
+							relaod.texture = relaodSelectors[1];
 						}
 					}
 					else
 					{
 						if (touch.phase == TouchPhase.Ended)
 						{
-							fire.texture = (Texture)fireSelectors[0];
-							relaod.texture = (Texture)relaodSelectors[0];
+							fire.texture = fireSelectors[0];
+							relaod.texture = relaodSelectors[0];
 						}
 					}
 				}
@@ -322,7 +322,7 @@ public class PlayerController1 : MonoBehaviour
 		if (Counter.count1 >= 2)
 		{
 			Counter.count1 = 0;
-			wave.texture = (Texture)waves[0];
+			wave.texture = waves[0];
 			wave.active = true;
 			yield return new WaitForSeconds(2);
 			wave.active = false;
@@ -331,7 +331,7 @@ public class PlayerController1 : MonoBehaviour
 		if (Counter.count2 >= 3)
 		{
 			Counter.count2 = 0;
-			wave.texture = (Texture)waves[1];
+			wave.texture = waves[1];
 			wave.active = true;
 			yield return new WaitForSeconds(2);
 			wave.active = false;
@@ -340,7 +340,7 @@ public class PlayerController1 : MonoBehaviour
 		if (Counter.count3 >= 4)
 		{
 			Counter.count3 = 0;
-			wave.texture = (Texture)waves[2];
+			wave.texture = waves[2];
 			wave.active = true;
 			yield return new WaitForSeconds(2);
 			wave.active = false;
@@ -349,7 +349,7 @@ public class PlayerController1 : MonoBehaviour
 		if (Counter.count4 >= 4)
 		{
 			Counter.count4 = 0;
-			wave.texture = (Texture)waves[3];
+			wave.texture = waves[3];
 			wave.active = true;
 			yield return new WaitForSeconds(2);
 			wave.active = false;
@@ -427,18 +427,18 @@ public class PlayerController1 : MonoBehaviour
 			Debug.DrawRay(Camera.main.transform.position, spawnPos, Color.green);
 			if (hit.transform.tag == "Metal")
 			{
-				GameObject newEffect = (GameObject)Instantiate(metal, spawnPos, rot) as GameObject;
+				GameObject newEffect = (GameObject)Instantiate(metal, spawnPos, rot);
 				// Effects are parented to the object that was hit, so they move with it.
 				newEffect.transform.parent = hit.transform;
 			}
 			if (hit.transform.tag == "glass")
 			{
-				GameObject newEffect1 = (GameObject)Instantiate(glass, spawnPos, rot) as GameObject;
+				GameObject newEffect1 = (GameObject)Instantiate(glass, spawnPos, rot);
 				newEffect1.transform.parent = hit.transform;
 			}
 			if (hit.transform.tag == "ground")
 			{
-				GameObject newEffect2 = (GameObject)Instantiate(ground, spawnPos, rot) as GameObject;
+				GameObject newEffect2 = (GameObject)Instantiate(ground, spawnPos, rot);
 				newEffect2.transform.parent = hit.transform;
 			}
 			if (hit.transform.tag == "Enemy")
@@ -446,7 +446,7 @@ public class PlayerController1 : MonoBehaviour
 				// DontRequireReceiver keeps enemies without a hitCount handler from raising an
 				// error.
 				hit.transform.SendMessage("hitCount", SendMessageOptions.DontRequireReceiver);
-				GameObject newEffect3 = (GameObject)Instantiate(blood, spawnPos, rot) as GameObject;
+				GameObject newEffect3 = (GameObject)Instantiate(blood, spawnPos, rot);
 			}
 			if (hit.transform.tag == "Barrel")
 			{

@@ -51,7 +51,7 @@ public class PlayerFire : MonoBehaviour
 	{
 		if (col.transform.tag == "glass")
 		{
-			GameObject newEffect = (GameObject)Instantiate(glass, (Vector3)contact, (Quaternion)rotation) as GameObject;
+			GameObject newEffect = (GameObject)Instantiate(glass, (Vector3)contact, (Quaternion)rotation);
 			newEffect.transform.parent = hit.transform;
 			Destroy(gameObject);
 		}
@@ -61,14 +61,14 @@ public class PlayerFire : MonoBehaviour
 			// cases.
 			if (col.transform.tag == "Untagged")
 			{
-				GameObject newEffect1 = (GameObject)Instantiate(metal, (Vector3)contact, (Quaternion)rotation) as GameObject;
+				GameObject newEffect1 = (GameObject)Instantiate(metal, (Vector3)contact, (Quaternion)rotation);
 				newEffect1.transform.parent = hit.transform;
 				Destroy(gameObject);
 			}
 		}
 		if (col.transform.tag == "ground")
 		{
-			GameObject newEffect2 = (GameObject)Instantiate(ground, (Vector3)contact, (Quaternion)rotation) as GameObject;
+			GameObject newEffect2 = (GameObject)Instantiate(ground, (Vector3)contact, (Quaternion)rotation);
 			newEffect2.transform.parent = hit.transform;
 			Destroy(gameObject);
 		}

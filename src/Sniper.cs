@@ -103,7 +103,7 @@ public class Sniper : MonoBehaviour {
 	/// </summary>
 	[System.NonSerialized] // making static so that it can be easily accesible thourgh static access
 	public static int bulletUsed; // total bullets used to kill the zombies
-	private object madic_kit;
+	private int madic_kit;
 	[System.NonSerialized] // making static so that it can be easily accesible thourgh static access
 	public static int killing1; // total killing stats
 	
@@ -211,7 +211,7 @@ public class Sniper : MonoBehaviour {
 		if(killing1>=1) // on an enemy killed 
 		 {
 		 	PlayerPrefs.SetInt("bulletUsed", bulletUsed); //stored to update medic kit count
-		 	PlayerPrefs.SetInt("kitUsed", (int)madic_kit); //stored to update medic kit count
+		 	PlayerPrefs.SetInt("kitUsed", madic_kit); //stored to update medic kit count
 		 	stopTimer();
 		 	StartCoroutine(Winer()); // calling win
 		 	PlayerPrefs.SetInt("counterStrike", 1); // win the level
