@@ -39,12 +39,12 @@ public class AnimationDebug : MonoBehaviour
             }
         }
             
-        Vector3 up = character.velocity;
-        // Vector3 is a struct, so zeroing y leaves up intact. The speed is horizontal only.
-        Vector3 zero = up;
-        zero.y = 0;
-        var speed = zero.magnitude;
+        Vector3 velocity = character.velocity;
+        // Vector3 is a struct, so zeroing y leaves velocity intact. The speed is horizontal only.
+        Vector3 groundVelocity = velocity;
+        groundVelocity.y = 0;
+        var speed = groundVelocity.magnitude;
         if (highestAnimation)
-            GUI.Label(new Rect(10, 70, 400, 60), string.Format("Vel: {5}  Speed: {0:0.000}\nAnimation: {1}\n  * weight {2:0.00}  speed {3:0.00} time {4:0.00}", speed, highestAnimation.name, highestAnimation.weight, highestAnimation.speed, highestAnimation.normalizedTime, up));
+            GUI.Label(new Rect(10, 70, 400, 60), string.Format("Vel: {5}  Speed: {0:0.000}\nAnimation: {1}\n  * weight {2:0.00}  speed {3:0.00} time {4:0.00}", speed, highestAnimation.name, highestAnimation.weight, highestAnimation.speed, highestAnimation.normalizedTime, velocity));
     }
 }

@@ -57,10 +57,10 @@ public class EnemyTest1 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// An object tagged PlayerBody1 must exist at Start; otherwise gameObject is null and
+		// An object tagged PlayerBody1 must exist at Start; otherwise go is null and
 		// reading its transform throws.
-		GameObject gameObject = GameObject.FindGameObjectWithTag("PlayerBody1");
-		target = gameObject.transform;
+		GameObject go = GameObject.FindGameObjectWithTag("PlayerBody1");
+		target = go.transform;
 		Debug.Log("tag" + target.name);
 		getIntial = ME.rotation;
 		ready = true;

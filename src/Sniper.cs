@@ -227,16 +227,16 @@ public class Sniper : MonoBehaviour {
 		//On Andoroid mobile screen 
 		if(Input.touchCount > 0)
 		{
-			foreach(Touch SNIPE in Input.touches)
+			foreach(Touch touch in Input.touches)
 			{
-				if(SNIPE.phase == TouchPhase.Began)
+				if(touch.phase == TouchPhase.Began)
 				{
 					// Fire is checked first, so a touch over both buttons fires and does not
 					// toggle the stance.
-					if(fire.HitTest(SNIPE.position)) // Fire button
+					if(fire.HitTest(touch.position)) // Fire button
 						fireSniper();
 					
-					else if(sit_stand.HitTest(SNIPE.position)) // sit_stand button
+					else if(sit_stand.HitTest(touch.position)) // sit_stand button
 					{
 						     // Sets each axis of the fixed standing post one at a time, which
 						     // gives x=161.8, y=376.89, z=-485. The sitting post is x=163,

@@ -37,33 +37,33 @@ public class Win1 : MonoBehaviour {
 	
 		if(Input.touchCount > 0)
 		{
-			foreach(Touch Win in Input.touches)
+			foreach(Touch touch in Input.touches)
 			{
 				// on touch phase 
-				if(Win.phase == TouchPhase.Began)
+				if(touch.phase == TouchPhase.Began)
 				{
-					if(rePlay.HitTest(Win.position)){
+					if(rePlay.HitTest(touch.position)){
 						if(PlayerPrefs.GetInt("ON") == 0)
 						audio.PlayOneShot(button_click);
 						// Highlights a button when a press starts; the action runs only when the
 						// touch is released over it.
 						rePlay.texture=rePlaySelectors[1]; // change the selectors on releasing
 					}
-					else if(quit.HitTest(Win.position)){
+					else if(quit.HitTest(touch.position)){
 						if(PlayerPrefs.GetInt("ON") == 0)
 						audio.PlayOneShot(button_click);
 						quit.texture=quitSelectors[1];
 					}
 				}
 				// on touch released phase 
-				else if(Win.phase == TouchPhase.Ended)
+				else if(touch.phase == TouchPhase.Ended)
 				{
-					if(rePlay.HitTest(Win.position)){
+					if(rePlay.HitTest(touch.position)){
 						//reloading the level
 						Time.timeScale=1;
 						Application.LoadLevel(Application.loadedLevel);
 					}
-					else if(quit.HitTest(Win.position)){
+					else if(quit.HitTest(touch.position)){
 						// return to Main Menu
 						Time.timeScale=1;
 						Application.LoadLevel("MainMenu");
