@@ -9,10 +9,6 @@ public class AnimationDebug : MonoBehaviour
 
     CharacterController character;
 
-    public AnimationDebug()
-    {
-    }
-
     public virtual void Start()
     {
         character = (CharacterController) GetComponent(typeof(CharacterController));

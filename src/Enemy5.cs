@@ -189,8 +189,4 @@ public class Enemy5 : MonoBehaviour
 			break;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -189,8 +189,4 @@ public class EnemyTest1 : MonoBehaviour
 			break;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

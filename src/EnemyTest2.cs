@@ -194,8 +194,4 @@ public class EnemyTest2 : MonoBehaviour
 			break;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

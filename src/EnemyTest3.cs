@@ -194,8 +194,4 @@ public class EnemyTest3 : MonoBehaviour
 			break;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

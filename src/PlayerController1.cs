@@ -466,8 +466,4 @@ public class PlayerController1 : MonoBehaviour
 		total__Megs_Bullets.text = "/ " + total_Bullets;
 		Debug.Log("ddd" + PlayerRelativeControl.get_Meg);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -73,8 +73,4 @@ public class PlayerFire : MonoBehaviour
 			Destroy(gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
