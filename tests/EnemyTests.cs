@@ -20,7 +20,6 @@ public class EnemyTests : SceneTest {
 
 	static int Count(int n) { return (int)typeof(Counter).GetField("count" + n).GetValue(null); }
 
-	// Job 20
 	[Theory]
 	[InlineData(typeof(Enemy1), 1, "death", "stand_Fshot")]
 	[InlineData(typeof(Enemy2), 2, "death", "stand_Fshot")]
@@ -55,7 +54,6 @@ public class EnemyTests : SceneTest {
 		Assert.False(enemy);
 	}
 
-	// Job 21
 	[Theory]
 	[InlineData(typeof(MoveEnemy))]
 	[InlineData(typeof(MoveEnemy2))]
@@ -81,7 +79,6 @@ public class EnemyTests : SceneTest {
 		Assert.True(Vector3.Distance(at.position, (p1 + p2) / 2) < 0.1f);
 	}
 
-	// Job 22
 	[Fact]
 	public void RusherRunsAtThePlayerForThreeSecondsThenStandsAndFires() {
 		MonoBehaviour enemy = Enemy(typeof(EnemyTrig), new Vector3(0, 0, 15));
@@ -107,7 +104,6 @@ public class EnemyTests : SceneTest {
 
 	static int Shots() { return Debug.lines.FindAll(l => l.StartsWith("player")).Count; }
 
-	// Job 23
 	[Fact]
 	public void EnemyFireShootsEveryHalfSecondAtARandomBodyAndOnlyBody1IsHurt() {
 		EnemyFire fire = Gunner();

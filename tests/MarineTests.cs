@@ -38,7 +38,6 @@ public class MarineTests : SceneTest {
 		Engine.Run(2, Frame);
 	}
 
-	// Job 12
 	[Fact]
 	public void FirstRunShowsHelpThenTheWaveBannerThenGroup1() {
 		Engine.Run(140, Frame);
@@ -65,7 +64,6 @@ public class MarineTests : SceneTest {
 		Assert.True(GameObject.Find("group1(Clone)"));
 	}
 
-	// Job 13
 	[Fact]
 	public void HeldFireShootsTheEnemyEmptiesTheMagazineAndReloadTakesWhatTheReserveHas() {
 		gun.bulletsPerMag = 5;
@@ -126,7 +124,6 @@ public class MarineTests : SceneTest {
 		Assert.NotNull(GameObject.Find("particals_system(Clone)"));
 	}
 
-	// Job 14
 	[Fact]
 	public void KillCountsRaiseTheWavesAndFiveKillsInTheLastWaveWin() {
 		PlayerPrefs.SetInt("PlayFirst", 1);
@@ -152,7 +149,6 @@ public class MarineTests : SceneTest {
 		Assert.True(gun.gameWin.active);
 	}
 
-	// Job 15
 	[Fact]
 	public void WalkingIntoAnAmmoBoxAddsSixtyRoundsOnce() {
 		GameObject ammo = Box("Ammo box", "Ammo", new Vector3(0, 0, 2), Vector3.one, true);
@@ -163,7 +159,6 @@ public class MarineTests : SceneTest {
 		Assert.Single(gun.audio.played, gun.boxCollect);
 	}
 
-	// Job 16
 	[Fact]
 	public void EnemyShotsHurtKitsHealAndDeathTurnsTheControlsOff() {
 		EnemyFire enemy = EnemyTests.Gunner();
@@ -203,7 +198,6 @@ public class MarineTests : SceneTest {
 		}
 	}
 
-	// Job 17
 	void Walk(float h, float v, string clip) {
 		Input.SetAxis("Horizontal", h);
 		Input.SetAxis("Vertical", v);
@@ -248,7 +242,6 @@ public class MarineTests : SceneTest {
 		Assert.True(clips.IsPlaying("Standing_Aim_Idle"));
 	}
 
-	// Job 19
 	[Fact]
 	public void MovePlayerRunsOnTheAxesJumpsAndFallsBack() {
 		GameObject soldier = new GameObject("soldier");
