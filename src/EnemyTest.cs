@@ -137,7 +137,7 @@ public class EnemyTest : MonoBehaviour
     }
     public virtual void OnCollisionEnter(Collision col)
     {
-        if ((col.gameObject.tag == "Bullet"))
+        if (col.gameObject.tag == "Bullet")
         {
             Debug.Log("Bullet");
             curHealth -= 25;
